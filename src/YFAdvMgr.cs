@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using wxsdk;
 using ELBERA.ADV.ChangShangJia;
 using YFFrame;
 
@@ -102,6 +101,7 @@ namespace ELBERA.ADV
 
         private void Start()
         {
+            awakeCor = StartCoroutine(CloseAwakeLogo());
         }
 
         #region Splash
