@@ -54,9 +54,11 @@ namespace ELBERA.ADV.ChangShangJia
                 Debug.Log("激励视频未加载");
                 return;
             }
-            rewardAd.onReward = GetComponent<YFAdvMgr>().CallReward;
-            rewardAd.onClose = LoadExpressRewardAd;
-            rewardAd.Show();
+            CsjAd ad = rewardAd;
+            rewardAd = null;
+            ad.onReward = GetComponent<YFAdvMgr>().CallReward;
+            ad.onClose = LoadExpressRewardAd;
+            ad.Show();
         }
 
         public void LoadExpressFullScreenVideoAd()

@@ -41,7 +41,7 @@ public class MonoBehaviour
 
     internal void Send(string message)
     {
-        GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(this, null);
+        GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
     }
 
     public T GetComponent<T>() where T : MonoBehaviour
