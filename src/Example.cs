@@ -37,8 +37,8 @@ namespace ELBERA.ADV.ChangShangJia
             {
                 ad.onShow = () => GetComponent<YFAdvMgr>().isSplashAdShow = true;
                 ad.onClose = GetComponent<YFAdvMgr>().SplashAdOver;
+                ad.Show();
             }
-            Show(ad);
         }
 
         public void LoadExpressRewardAd()
