@@ -191,7 +191,7 @@ namespace ELBERA.ADV
             {
                 // The ad is shown whether or not the server report succeeds; the show call waits
                 // only until the report request finishes.
-                UnitySingleton<HttpWork>.Instance.AddAdvertToServer(YFAdvID.csj_rewardVideoPosId, "穿山甲", "激励", (isSuccess) =>
+                HttpWork.Instance.AddAdvertToServer(YFAdvID.csj_rewardVideoPosId, "穿山甲", "激励", (isSuccess) =>
                 {
                     csjExample.ShowExpressRewardAd();
                 });
@@ -233,7 +233,7 @@ namespace ELBERA.ADV
         #region 服务器数据上传
         public void CloseAdToServer(string content = "")
         {
-            UnitySingleton<HttpWork>.Instance.CloseAdvertToServer(null);
+            HttpWork.Instance.CloseAdvertToServer(null);
         }
 
         public void AddFullAdToServer(string content)
@@ -255,7 +255,7 @@ namespace ELBERA.ADV
                 advId = YFAdvID.kuaishou_intersititialVideoPosId.ToString();
                 advName = "快手";
             }
-            UnitySingleton<HttpWork>.Instance.AddAdvertToServer(advId, advName, "插屏", null);
+            HttpWork.Instance.AddAdvertToServer(advId, advName, "插屏", null);
         }
         #endregion
 
