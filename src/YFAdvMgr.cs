@@ -60,7 +60,7 @@ namespace ELBERA.ADV
         {
             base.Awake();
 
-            _ajc = new AndroidJavaObject("com.selviro.adunitylib.Unity2AndroidAD", new object[] { });
+            _ajc = new AndroidJavaObject("com.selviro.adunitylib.Unity2AndroidAD");
             
             InitSDK();
         }
